@@ -73,7 +73,7 @@ namespace CyviNia.GamerGift.Settings
             {
                 // A double, long or bool is stored as a string value, so ChangeType parses it
                 // back; an unparsable or out-of-range stored value falls back to defaultValue.
-                value = (T)System.Convert.ChangeType(GetValue(name, defaultValue), typeof(T));
+                value = (T)System.Convert.ChangeType(GetValue(name, (object)defaultValue), typeof(T));
             }
             catch (System.InvalidOperationException)
             {
