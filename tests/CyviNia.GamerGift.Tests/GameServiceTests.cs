@@ -225,5 +225,31 @@ namespace CyviNia.GamerGift.Tests
             Assert.Equal(3, result.Result.GameId);
             Assert.Equal("三国策新服今晚开启", result.Result.Content);
         }
+
+        [Fact]
+        public async Task FeedbackArrivesAtTheServerWithTheMachinesModelAndMaker()
+        {
+            var result = await _games.FeedbackAsync(FeedbackType.CanNotOpen, "打不开游戏", 3, 504, "f1@example.com");
+
+            var arrived = _fixture.Server.Feedbacks.Last();
+            Assert.Equal(0, result.StatusCode);
+            Assert.Equal(1, (int)arrived["FeedBackType"]);
+            Assert.Equal("打不开游戏", (string)arrived["Content"]);
+            Assert.Equal("3", (string)arrived["GameId"]);
+            Assert.Equal(504, (int)arrived["UserId"]);
+            Assert.Equal("f1@example.com", (string)arrived["Email"]);
+            Assert.NotNull(arrived.Property("Model"));
+            Assert.NotNull(arrived.Property("Manufacturers"));
+        }
+
+        [Fact]
+        public async Task FeedbackArgumentsAreChecked()
+        {
+            await Assert.ThrowsAsync<ArgumentOutOfRangeException>(() => _games.FeedbackAsync(FeedbackType.None, "内容", 3, 1, null));
+            await Assert.ThrowsAsync<ArgumentOutOfRangeException>(() => _games.FeedbackAsync((FeedbackType)9, "内容", 3, 1, null));
+            await Assert.ThrowsAsync<ArgumentException>(() => _games.FeedbackAsync(FeedbackType.Other, " ", 0, 1, null));
+            await Assert.ThrowsAsync<ArgumentOutOfRangeException>(() => _games.FeedbackAsync(FeedbackType.Copyright, "内容", 0, 1, null));
+            await Assert.ThrowsAsync<ArgumentOutOfRangeException>(() => _games.FeedbackAsync(FeedbackType.Other, "内容", 0, -1, null));
+        }
     }
 }
