@@ -70,13 +70,11 @@ namespace CyviNia.GamerGift.Stubs
                     {
                         body = reader.ReadToEnd();
                     }
-                    lock (_users)
-                    {
-                        answer = Answer(JObject.Parse(body));
-                    }
+                    answer = Answer(JObject.Parse(body));
                 }
-                catch (Exception exception) when (exception is JsonException || exception is InvalidCastException || exception is NullReferenceException)
+                catch (Exception)
                 {
+                    // A request it cannot read is answered 400 below.
                     answer = null;
                 }
                 context.Response.StatusCode = answer == null ? 400 : 200;
