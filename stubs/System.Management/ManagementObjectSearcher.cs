@@ -6,26 +6,48 @@ using System.IO;
 
 namespace System.Management
 {
-    public class ManagementObjectSearcher
+    public class ManagementObjectSearcher : IDisposable
     {
         public ManagementObjectSearcher(string queryString)
         {
         }
 
-        public IEnumerable<ManagementBaseObject> Get()
+        public ManagementObjectCollection Get()
         {
             var row = new Dictionary<string, object>
             {
                 ["Model"] = ReadDmi("product_name"),
                 ["Manufacturer"] = ReadDmi("sys_vendor")
             };
-            return new[] { new ManagementBaseObject(row) };
+            return new ManagementObjectCollection(new[] { new ManagementBaseObject(row) });
+        }
+
+        public void Dispose()
+        {
         }
 
         private static string ReadDmi(string name)
         {
             var path = Path.Combine("/sys/class/dmi/id", name);
             return File.Exists(path) ? File.ReadAllText(path).Trim() : null;
+        }
+    }
+
+    public class ManagementObjectCollection : IEnumerable<ManagementBaseObject>, IDisposable
+    {
+        private readonly IEnumerable<ManagementBaseObject> _rows;
+
+        internal ManagementObjectCollection(IEnumerable<ManagementBaseObject> rows)
+        {
+            _rows = rows;
+        }
+
+        public IEnumerator<ManagementBaseObject> GetEnumerator() => _rows.GetEnumerator();
+
+        Collections.IEnumerator Collections.IEnumerable.GetEnumerator() => GetEnumerator();
+
+        public void Dispose()
+        {
         }
     }
 

@@ -96,7 +96,8 @@ namespace CyviNia.GamerGift.Tests
             Assert.Equal(OperationMode.MouseKey | OperationMode.Touch, game.SupportOperationMode);
             Assert.Equal("RPG", game.Tags.Single().Name);
 
-            game = JsonConvert.DeserializeObject<GameInfo>(@"{""GameSize"": null, ""NeedDownload"": 0, ""RequiredAdminPermission"": 0, ""CreatTime"": null}");
+            game = JsonConvert.DeserializeObject<GameInfo>(@"{""GameSize"": null, ""NeedDownload"": 0, ""RequiredAdminPermission"": 0, ""CreatTime"": null, ""OperationModes"": ""VirtualKey""}");
+            Assert.Equal(OperationMode.VirtualKey, game.SupportOperationMode);
             Assert.Equal(0L, game.GameSize);
             Assert.False(game.NeedDownload);
             Assert.False(game.RequiredAdminPermission);

@@ -28,9 +28,8 @@ namespace CyviNia.GamerGift.Models.JsonConverters
                 return result;
             }
 
-            // "Key" also matches inside "VirtualKey", so such text sets MouseKey as well as
-            // VirtualKey.
-            if (targetString.Contains("Key"))
+            // "Key" inside "VirtualKey" is not counted, so only virtual keys leave MouseKey unset.
+            if (targetString.Replace("VirtualKey", string.Empty).Contains("Key"))
             {
                 result |= OperationMode.MouseKey;
             }

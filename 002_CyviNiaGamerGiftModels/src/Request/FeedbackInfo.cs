@@ -41,21 +41,24 @@ namespace CyviNia.GamerGift.Models.Request
                 {
                     // The WMI query runs only while the cached value is null, so a machine without
                     // a readable model repeats the query on every read.
-                    ManagementObjectSearcher mos = new ManagementObjectSearcher("select * from Win32_ComputerSystem");
-                    foreach (ManagementBaseObject mo in mos.Get())
+                    using (ManagementObjectSearcher mos = new ManagementObjectSearcher("select * from Win32_ComputerSystem"))
+                    using (ManagementObjectCollection results = mos.Get())
                     {
-                        try
+                        foreach (ManagementBaseObject mo in results)
                         {
-                            // A missing property or null Value throws here and is swallowed, which
-                            // moves on to the next result; if no row yields a model, null is
-                            // returned and serialized.
-                            _deviceName = mo.Properties["Model"].Value.ToString();
-                            // Win32_ComputerSystem normally has one row; the first readable model
-                            // wins.
-                            break;
+                            try
+                            {
+                                // A missing property or null Value throws here and is swallowed, which
+                                // moves on to the next result; if no row yields a model, null is
+                                // returned and serialized.
+                                _deviceName = mo.Properties["Model"].Value.ToString();
+                                // Win32_ComputerSystem normally has one row; the first readable model
+                                // wins.
+                                break;
+                            }
+                            catch (Exception)
+                            { }
                         }
-                        catch (Exception)
-                        { }
                     }
                 }
                 return _deviceName;
@@ -117,18 +120,21 @@ namespace CyviNia.GamerGift.Models.Request
                 {
                     // This repeats the same Win32_ComputerSystem query as DeviceName rather than
                     // sharing it, so reading both properties queries WMI twice.
-                    ManagementObjectSearcher mos = new ManagementObjectSearcher("select * from Win32_ComputerSystem");
-                    foreach (ManagementBaseObject mo in mos.Get())
+                    using (ManagementObjectSearcher mos = new ManagementObjectSearcher("select * from Win32_ComputerSystem"))
+                    using (ManagementObjectCollection results = mos.Get())
                     {
-                        try
+                        foreach (ManagementBaseObject mo in results)
                         {
-                            // A failing row is skipped silently; if none succeeds the manufacturer
-                            // stays null and is retried on the next read.
-                            _manufacturers = mo.Properties["Manufacturer"].Value.ToString();
-                            break;
+                            try
+                            {
+                                // A failing row is skipped silently; if none succeeds the manufacturer
+                                // stays null and is retried on the next read.
+                                _manufacturers = mo.Properties["Manufacturer"].Value.ToString();
+                                break;
+                            }
+                            catch (Exception)
+                            { }
                         }
-                        catch (Exception)
-                        { }
                     }
                 }
                 return _manufacturers;
