@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -19,16 +20,18 @@ namespace CyviNia.GamerGift.Services
     {
         /// <summary>
         /// Responses to launch-time requests, keyed by the exact serialized request JSON. Methods
-        /// that build an identical request share one entry, so only the first call per process
-        /// reaches the server. Entries are never removed, so later calls get that first response.
+        /// that build an identical request share one entry, so once an answer is stored later calls
+        /// reuse it instead of reaching the server. Entries are never removed. Every reader but
+        /// CheckPayStatusAsync stores only an answer with a success status, so an error answer is
+        /// asked again on the next call. Safe to use from several threads at once.
         /// </summary>
-        public static readonly Dictionary<string, string> ClientLaunchCache = new Dictionary<string, string>();
+        public static readonly ConcurrentDictionary<string, string> ClientLaunchCache = new ConcurrentDictionary<string, string>();
         /// <summary>
-        /// Game-list and search responses, keyed by the serialized request JSON. Two settings that
-        /// serialize to the same text share one entry, and entries persist for the process
-        /// lifetime.
+        /// Game-list and search responses with a success status, keyed by the serialized request
+        /// JSON. Two settings that serialize to the same text share one entry, and entries persist
+        /// for the process lifetime.
         /// </summary>
-        protected static readonly Dictionary<string, string> GetGameListCache = new Dictionary<string, string>();
+        protected static readonly ConcurrentDictionary<string, string> GetGameListCache = new ConcurrentDictionary<string, string>();
 
         /// <summary>
         /// Every request gets its own client, disposed when the request finishes, with the shared
@@ -187,7 +190,10 @@ namespace CyviNia.GamerGift.Services
                     var response = await client.PostAsync(Constants.ServerAddress, content).ConfigureAwait(continueOnCapturedContext: false);
                     var temp = await response.Content.ReadAsStringAsync().ConfigureAwait(continueOnCapturedContext: false);
                     recstr = temp;
-                    ClientLaunchCache[json] = recstr;
+                    if (response.IsSuccessStatusCode)
+                    {
+                        ClientLaunchCache[json] = recstr;
+                    }
                 }
             }
             // Not guarded. Malformed JSON throws to the caller, and an empty body can deserialize
@@ -278,7 +284,10 @@ namespace CyviNia.GamerGift.Services
                     var response = await client.PostAsync(Constants.ServerAddress, content).ConfigureAwait(continueOnCapturedContext: false);
                     var temp = await response.Content.ReadAsStringAsync().ConfigureAwait(continueOnCapturedContext: false);
                     recstr = temp;
-                    ClientLaunchCache[json] = recstr;
+                    if (response.IsSuccessStatusCode)
+                    {
+                        ClientLaunchCache[json] = recstr;
+                    }
                 }
             }
             string analyticsKey;
@@ -415,7 +424,10 @@ namespace CyviNia.GamerGift.Services
                     var response = await client.PostAsync(Constants.ServerAddress, content).ConfigureAwait(continueOnCapturedContext: false);
                     var temp = await response.Content.ReadAsStringAsync().ConfigureAwait(continueOnCapturedContext: false);
                     recstr = temp;
-                    GetGameListCache[json] = recstr;
+                    if (response.IsSuccessStatusCode)
+                    {
+                        GetGameListCache[json] = recstr;
+                    }
                 }
             }
             IEnumerable<GameTile> gameTiles;
@@ -484,7 +496,10 @@ namespace CyviNia.GamerGift.Services
                     var response = await client.PostAsync(Constants.ServerAddress, content).ConfigureAwait(continueOnCapturedContext: false);
                     var temp = await response.Content.ReadAsStringAsync().ConfigureAwait(continueOnCapturedContext: false);
                     recstr = temp;
-                    GetGameListCache[json] = recstr;
+                    if (response.IsSuccessStatusCode)
+                    {
+                        GetGameListCache[json] = recstr;
+                    }
                 }
             }
             IEnumerable<GameTile> gameTiles;
@@ -544,10 +559,9 @@ namespace CyviNia.GamerGift.Services
             {
                 var response = await client.PostAsync(Constants.ServerAddress, content).ConfigureAwait(continueOnCapturedContext: false);
                 var recstr = await response.Content.ReadAsStringAsync().ConfigureAwait(continueOnCapturedContext: false);
-                // Not guarded. Malformed JSON throws, and an empty body yields null, which makes
-                // the AllServers access below throw.
+                // Not guarded. Malformed JSON throws, and an empty body yields a null result.
                 var getGameServersResult = JsonConvert.DeserializeObject<GetGameServersResult>(recstr);
-                if (getGameServersResult.AllServers != null)
+                if (getGameServersResult?.AllServers != null)
                 {
                     // Orders servers newest OpenDate first. OrderByDescending is stable, so
                     // servers with equal dates keep the server's order. The result replaces the
@@ -586,7 +600,10 @@ namespace CyviNia.GamerGift.Services
                     var response = await client.PostAsync(Constants.ServerAddress, content).ConfigureAwait(continueOnCapturedContext: false);
                     var temp = await response.Content.ReadAsStringAsync().ConfigureAwait(continueOnCapturedContext: false);
                     recstr = temp;
-                    ClientLaunchCache[json] = recstr;
+                    if (response.IsSuccessStatusCode)
+                    {
+                        ClientLaunchCache[json] = recstr;
+                    }
                 }
             }
             IEnumerable<GameTag> gameTags;
@@ -652,7 +669,10 @@ namespace CyviNia.GamerGift.Services
                     var response = await client.PostAsync(Constants.ServerAddress, content).ConfigureAwait(continueOnCapturedContext: false);
                     var temp = await response.Content.ReadAsStringAsync().ConfigureAwait(continueOnCapturedContext: false);
                     recstr = temp;
-                    ClientLaunchCache[json] = recstr;
+                    if (response.IsSuccessStatusCode)
+                    {
+                        ClientLaunchCache[json] = recstr;
+                    }
                 }
             }
             // Not guarded: a malformed cached body throws here on every call, because the same
@@ -751,7 +771,10 @@ namespace CyviNia.GamerGift.Services
                     var response = await client.PostAsync(Constants.ServerAddress, content).ConfigureAwait(continueOnCapturedContext: false);
                     var temp = await response.Content.ReadAsStringAsync().ConfigureAwait(continueOnCapturedContext: false);
                     recstr = temp;
-                    ClientLaunchCache[json] = recstr;
+                    if (response.IsSuccessStatusCode)
+                    {
+                        ClientLaunchCache[json] = recstr;
+                    }
                 }
             }
             string OemChannelId;
@@ -819,7 +842,10 @@ namespace CyviNia.GamerGift.Services
                     var response = await client.PostAsync(Constants.ServerAddress, content).ConfigureAwait(continueOnCapturedContext: false);
                     var temp = await response.Content.ReadAsStringAsync().ConfigureAwait(continueOnCapturedContext: false);
                     recstr = temp;
-                    ClientLaunchCache[json] = recstr;
+                    if (response.IsSuccessStatusCode)
+                    {
+                        ClientLaunchCache[json] = recstr;
+                    }
                 }
             }
             IEnumerable<Poster> posters;
@@ -885,7 +911,10 @@ namespace CyviNia.GamerGift.Services
                     var response = await client.PostAsync(Constants.ServerAddress, content).ConfigureAwait(continueOnCapturedContext: false);
                     var temp = await response.Content.ReadAsStringAsync().ConfigureAwait(continueOnCapturedContext: false);
                     recstr = temp;
-                    ClientLaunchCache[json] = recstr;
+                    if (response.IsSuccessStatusCode)
+                    {
+                        ClientLaunchCache[json] = recstr;
+                    }
                 }
             }
             string registerKey;
@@ -950,7 +979,10 @@ namespace CyviNia.GamerGift.Services
                     var response = await client.PostAsync(Constants.ServerAddress, content).ConfigureAwait(continueOnCapturedContext: false);
                     var temp = await response.Content.ReadAsStringAsync().ConfigureAwait(continueOnCapturedContext: false);
                     recstr = temp;
-                    ClientLaunchCache[json] = recstr;
+                    if (response.IsSuccessStatusCode)
+                    {
+                        ClientLaunchCache[json] = recstr;
+                    }
                 }
             }
             string brandName;

@@ -6,6 +6,7 @@ using System.Threading.Tasks;
 using CyviNia.GamerGift.Models;
 using CyviNia.GamerGift.Models.Request;
 using CyviNia.GamerGift.Services;
+using CyviNia.GamerGift.Stubs;
 using Xunit;
 
 namespace CyviNia.GamerGift.Tests
@@ -74,6 +75,30 @@ namespace CyviNia.GamerGift.Tests
             Assert.Equal(PosterType.Sub, posters.Result.Last().Type);
             Assert.Equal("限时活动", posters.Result.Last().Text);
             Assert.All(new ResultBase[] { analyticsKey, brandName, channelId, registerKey, guestLogin, tags, posters }, r => Assert.Equal(0, r.StatusCode));
+        }
+
+        [Fact]
+        public async Task AnErrorAnswerToTheOemConfigurationIsAskedAgainOnTheNextRead()
+        {
+            var root = "http://127.0.0.1:" + ServerFixture.FreePort() + "/";
+            GameService.ClientLaunchCache.Clear();
+            using (var server = new PlatformServer(root + "platform/"))
+            {
+                server.Start();
+                try
+                {
+                    Constants.ServerAddress = root;
+                    Assert.Equal(-4, (await _games.GetRegisterKeyAsync()).StatusCode);
+
+                    Constants.ServerAddress = root + "platform/";
+                    Assert.Equal("reg-key-8a1c", (await _games.GetRegisterKeyAsync()).Result);
+                }
+                finally
+                {
+                    Constants.ServerAddress = _fixture.Address;
+                    GameService.ClientLaunchCache.Clear();
+                }
+            }
         }
 
         [Fact]
