@@ -188,8 +188,7 @@ namespace CyviNia.GamerGift.Services
                 using (var client = CreateHttpClient())
                 {
                     var response = await client.PostAsync(Constants.ServerAddress, content).ConfigureAwait(continueOnCapturedContext: false);
-                    var temp = await response.Content.ReadAsStringAsync().ConfigureAwait(continueOnCapturedContext: false);
-                    recstr = temp;
+                    recstr = await response.Content.ReadAsStringAsync().ConfigureAwait(continueOnCapturedContext: false);
                     if (response.IsSuccessStatusCode)
                     {
                         ClientLaunchCache[json] = recstr;
@@ -198,8 +197,7 @@ namespace CyviNia.GamerGift.Services
             }
             // Not guarded. Malformed JSON throws to the caller, and an empty body can deserialize
             // to null.
-            var checkUpdateResult = JsonConvert.DeserializeObject<CheckUpdateResult>(recstr);
-            return checkUpdateResult;
+            return JsonConvert.DeserializeObject<CheckUpdateResult>(recstr);
         }
 
         /// <see cref="IGameService.FeedbackAsync"/>
@@ -250,9 +248,9 @@ namespace CyviNia.GamerGift.Services
             {
                 var response = await client.PostAsync(Constants.ServerAddress, content).ConfigureAwait(continueOnCapturedContext: false);
                 var recstr = await response.Content.ReadAsStringAsync().ConfigureAwait(continueOnCapturedContext: false);
-                // Not wrapped in try/catch, so malformed JSON throws to the caller.
-                var resultBase = JsonConvert.DeserializeObject<ResultBase>(recstr);
-                return resultBase;  // note that resultBase may be null
+                // Not wrapped in try/catch, so malformed JSON throws to the caller, and an empty body
+                // returns null.
+                return JsonConvert.DeserializeObject<ResultBase>(recstr);
             }
         }
 
@@ -282,8 +280,7 @@ namespace CyviNia.GamerGift.Services
                 using (var client = CreateHttpClient())
                 {
                     var response = await client.PostAsync(Constants.ServerAddress, content).ConfigureAwait(continueOnCapturedContext: false);
-                    var temp = await response.Content.ReadAsStringAsync().ConfigureAwait(continueOnCapturedContext: false);
-                    recstr = temp;
+                    recstr = await response.Content.ReadAsStringAsync().ConfigureAwait(continueOnCapturedContext: false);
                     if (response.IsSuccessStatusCode)
                     {
                         ClientLaunchCache[json] = recstr;
@@ -295,8 +292,7 @@ namespace CyviNia.GamerGift.Services
             {
                 // Reads oemConfig.TalkingDataRoomId. If oemConfig is missing, indexing the null
                 // token throws and the key falls back to null.
-                var json1 = JsonConvert.DeserializeObject<JObject>(recstr)["oemConfig"]["TalkingDataRoomId"];
-                analyticsKey = json1.ToObject<string>();
+                analyticsKey = JsonConvert.DeserializeObject<JObject>(recstr)["oemConfig"]["TalkingDataRoomId"].ToObject<string>();
             }
             catch (Exception)
             {
@@ -422,8 +418,7 @@ namespace CyviNia.GamerGift.Services
                 using (var client = CreateHttpClient())
                 {
                     var response = await client.PostAsync(Constants.ServerAddress, content).ConfigureAwait(continueOnCapturedContext: false);
-                    var temp = await response.Content.ReadAsStringAsync().ConfigureAwait(continueOnCapturedContext: false);
-                    recstr = temp;
+                    recstr = await response.Content.ReadAsStringAsync().ConfigureAwait(continueOnCapturedContext: false);
                     if (response.IsSuccessStatusCode)
                     {
                         GetGameListCache[json] = recstr;
@@ -494,8 +489,7 @@ namespace CyviNia.GamerGift.Services
                 using (var client = CreateHttpClient())
                 {
                     var response = await client.PostAsync(Constants.ServerAddress, content).ConfigureAwait(continueOnCapturedContext: false);
-                    var temp = await response.Content.ReadAsStringAsync().ConfigureAwait(continueOnCapturedContext: false);
-                    recstr = temp;
+                    recstr = await response.Content.ReadAsStringAsync().ConfigureAwait(continueOnCapturedContext: false);
                     if (response.IsSuccessStatusCode)
                     {
                         GetGameListCache[json] = recstr;
@@ -566,7 +560,7 @@ namespace CyviNia.GamerGift.Services
                     // Orders servers newest OpenDate first. OrderByDescending is stable, so
                     // servers with equal dates keep the server's order. The result replaces the
                     // list with a new List.
-                    getGameServersResult.AllServers = getGameServersResult.AllServers.OrderByDescending(temp => temp.OpenDate).ToList();
+                    getGameServersResult.AllServers = getGameServersResult.AllServers.OrderByDescending(server => server.OpenDate).ToList();
                 }
                 return getGameServersResult;
             }
@@ -598,8 +592,7 @@ namespace CyviNia.GamerGift.Services
                 using (var client = CreateHttpClient())
                 {
                     var response = await client.PostAsync(Constants.ServerAddress, content).ConfigureAwait(continueOnCapturedContext: false);
-                    var temp = await response.Content.ReadAsStringAsync().ConfigureAwait(continueOnCapturedContext: false);
-                    recstr = temp;
+                    recstr = await response.Content.ReadAsStringAsync().ConfigureAwait(continueOnCapturedContext: false);
                     if (response.IsSuccessStatusCode)
                     {
                         ClientLaunchCache[json] = recstr;
@@ -667,8 +660,7 @@ namespace CyviNia.GamerGift.Services
                 using (var client = CreateHttpClient())
                 {
                     var response = await client.PostAsync(Constants.ServerAddress, content).ConfigureAwait(continueOnCapturedContext: false);
-                    var temp = await response.Content.ReadAsStringAsync().ConfigureAwait(continueOnCapturedContext: false);
-                    recstr = temp;
+                    recstr = await response.Content.ReadAsStringAsync().ConfigureAwait(continueOnCapturedContext: false);
                     if (response.IsSuccessStatusCode)
                     {
                         ClientLaunchCache[json] = recstr;
@@ -677,8 +669,7 @@ namespace CyviNia.GamerGift.Services
             }
             // Not guarded: a malformed cached body throws here on every call, because the same
             // text is reused each time.
-            var isEnabled = JsonConvert.DeserializeObject<GetGuestLoginUseableResult>(recstr);
-            return isEnabled;
+            return JsonConvert.DeserializeObject<GetGuestLoginUseableResult>(recstr);
         }
 
         /// <see cref="IGameService.GetMyGameListAsync"/>
@@ -769,28 +760,26 @@ namespace CyviNia.GamerGift.Services
                 using (var client = CreateHttpClient())
                 {
                     var response = await client.PostAsync(Constants.ServerAddress, content).ConfigureAwait(continueOnCapturedContext: false);
-                    var temp = await response.Content.ReadAsStringAsync().ConfigureAwait(continueOnCapturedContext: false);
-                    recstr = temp;
+                    recstr = await response.Content.ReadAsStringAsync().ConfigureAwait(continueOnCapturedContext: false);
                     if (response.IsSuccessStatusCode)
                     {
                         ClientLaunchCache[json] = recstr;
                     }
                 }
             }
-            string OemChannelId;
+            string oemChannelId;
             try
             {
                 // Reads oemConfig.OemChannelId from the shared response; any missing level ends in
                 // a null id and status -4.
-                var json1 = JsonConvert.DeserializeObject<JObject>(recstr)["oemConfig"]["OemChannelId"];
-                OemChannelId = json1.ToObject<string>();
+                oemChannelId = JsonConvert.DeserializeObject<JObject>(recstr)["oemConfig"]["OemChannelId"].ToObject<string>();
             }
             catch (Exception)
             {
-                OemChannelId = null;
+                oemChannelId = null;
             }
             int statusCode;
-            if (OemChannelId != null)
+            if (oemChannelId != null)
             {
                 try
                 {
@@ -808,7 +797,7 @@ namespace CyviNia.GamerGift.Services
             return new ResultBase<string>
             {
                 StatusCode = statusCode,
-                Result = OemChannelId
+                Result = oemChannelId
             };
         }
 
@@ -840,8 +829,7 @@ namespace CyviNia.GamerGift.Services
                 using (var client = CreateHttpClient())
                 {
                     var response = await client.PostAsync(Constants.ServerAddress, content).ConfigureAwait(continueOnCapturedContext: false);
-                    var temp = await response.Content.ReadAsStringAsync().ConfigureAwait(continueOnCapturedContext: false);
-                    recstr = temp;
+                    recstr = await response.Content.ReadAsStringAsync().ConfigureAwait(continueOnCapturedContext: false);
                     if (response.IsSuccessStatusCode)
                     {
                         ClientLaunchCache[json] = recstr;
@@ -909,8 +897,7 @@ namespace CyviNia.GamerGift.Services
                 using (var client = CreateHttpClient())
                 {
                     var response = await client.PostAsync(Constants.ServerAddress, content).ConfigureAwait(continueOnCapturedContext: false);
-                    var temp = await response.Content.ReadAsStringAsync().ConfigureAwait(continueOnCapturedContext: false);
-                    recstr = temp;
+                    recstr = await response.Content.ReadAsStringAsync().ConfigureAwait(continueOnCapturedContext: false);
                     if (response.IsSuccessStatusCode)
                     {
                         ClientLaunchCache[json] = recstr;
@@ -921,8 +908,7 @@ namespace CyviNia.GamerGift.Services
             try
             {
                 // Reads oemConfig.RegisterKey; absence yields a null result with status -4.
-                var json1 = JsonConvert.DeserializeObject<JObject>(recstr)["oemConfig"]["RegisterKey"];
-                registerKey = json1.ToObject<string>();
+                registerKey = JsonConvert.DeserializeObject<JObject>(recstr)["oemConfig"]["RegisterKey"].ToObject<string>();
             }
             catch (Exception)
             {
@@ -977,8 +963,7 @@ namespace CyviNia.GamerGift.Services
                 using (var client = CreateHttpClient())
                 {
                     var response = await client.PostAsync(Constants.ServerAddress, content).ConfigureAwait(continueOnCapturedContext: false);
-                    var temp = await response.Content.ReadAsStringAsync().ConfigureAwait(continueOnCapturedContext: false);
-                    recstr = temp;
+                    recstr = await response.Content.ReadAsStringAsync().ConfigureAwait(continueOnCapturedContext: false);
                     if (response.IsSuccessStatusCode)
                     {
                         ClientLaunchCache[json] = recstr;
@@ -989,8 +974,7 @@ namespace CyviNia.GamerGift.Services
             try
             {
                 // Reads oemConfig.BrandName; absence yields a null result with status -4.
-                var json1 = JsonConvert.DeserializeObject<JObject>(recstr)["oemConfig"]["BrandName"];
-                brandName = json1.ToObject<string>();
+                brandName = JsonConvert.DeserializeObject<JObject>(recstr)["oemConfig"]["BrandName"].ToObject<string>();
             }
             catch (Exception)
             {
@@ -1084,8 +1068,7 @@ namespace CyviNia.GamerGift.Services
                 var recstr = await response.Content.ReadAsStringAsync().ConfigureAwait(continueOnCapturedContext: false);
                 // Not guarded: malformed JSON throws to the caller, and an empty body returns
                 // null.
-                var resultBase = JsonConvert.DeserializeObject<ResultBase>(recstr);
-                return resultBase;
+                return JsonConvert.DeserializeObject<ResultBase>(recstr);
             }
         }
 
