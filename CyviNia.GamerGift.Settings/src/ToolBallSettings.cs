@@ -46,7 +46,7 @@ namespace CyviNia.GamerGift.Settings
         }
 
         public string MenuBallImagePath { get => GetValue<string>(nameof(MenuBallImagePath), Resources.CyviNiaItemTransparentSmall); set => SetValue(nameof(MenuBallImagePath), value); }
-        public double MenuBallOpacity { get => GetValue<double>(nameof(MenuBallOpacity), 100f); set => SetValue(nameof(MenuBallOpacity), value); }
+        public double MenuBallOpacity { get => GetValue<double>(nameof(MenuBallOpacity), 100d); set => SetValue(nameof(MenuBallOpacity), value); }
         /// <summary>
         /// Reads two registry values and writes them one after the other, so a concurrent reader
         /// may see a new X with an old Y.
@@ -55,7 +55,7 @@ namespace CyviNia.GamerGift.Settings
 
         public int MenuBallPositionX { get => GetValue<int>(nameof(MenuBallPositionX), -100); set => SetValue(nameof(MenuBallPositionX), value); }
         public int MenuBallPositionY { get => GetValue<int>(nameof(MenuBallPositionY), -100); set => SetValue(nameof(MenuBallPositionY), value); }
-        public double MouseSensitivity { get => GetValue<double>(nameof(MouseSensitivity), 1.0f); set => SetValue(nameof(MouseSensitivity), value); }
+        public double MouseSensitivity { get => GetValue<double>(nameof(MouseSensitivity), 1.0); set => SetValue(nameof(MouseSensitivity), value); }
         public int MouseZone { get => GetValue<int>(nameof(MouseZone), 0); set => SetValue(nameof(MouseZone), value); }
         public long TotalCleanGarbageSize { get => GetValue<long>(nameof(TotalCleanGarbageSize), 0); set => SetValue(nameof(TotalCleanGarbageSize), value); }
         public bool TutorialViewed { get => GetValue<bool>(nameof(TutorialViewed), false); set => SetValue(nameof(TutorialViewed), value); }
